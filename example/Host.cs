@@ -105,7 +105,8 @@ public class Host
 			arrow.transform.localPosition = new Vector3(0, -1, 2);
 			arrow.obj = target;
 		}
-		Run(1);
+		// A little over one second, so that the scripts' one-second start waits are over.
+		Run(1.1f);
 	}
 
 	// Runs frames for that long, one at least; a level asked for is loaded when its frame ends.
