@@ -112,7 +112,8 @@ public class Host
 	// Runs frames for that long, one at least; a level asked for is loaded when its frame ends.
 	void Run(float seconds)
 	{
-		for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / Time.deltaTime)); i++)
+		int frames = Math.Max(1, (int)Math.Round(seconds / Time.deltaTime));
+		for (int i = 0; i < frames; i++)
 		{
 			Engine.Frame();
 			string level = Application.levelRequested;
@@ -170,20 +171,20 @@ public class Host
 		List<GameObject> shown = Engine.Objects().Where(o => o.activeInHierarchy).ToList();
 		foreach (GameObject o in shown)
 		{
-			if (o.GetComponent<EasyFontTextMesh>()?.Text != null)
-				s.AppendLine(Path(o) + ": " + o.GetComponent<EasyFontTextMesh>().Text);
-			if (o.GetComponent<Renderer>() != null)
-				s.AppendLine(o.name + ": texture " + o.GetComponent<Renderer>().sharedMaterial.mainTexture);
+			if (o.GetComponent<EasyFontTextMesh>() is EasyFontTextMesh text && text.Text != null)
+				s.AppendLine(Path(o) + ": " + text.Text);
+			if (o.GetComponent<Renderer>() is Renderer image)
+				s.AppendLine(o.name + ": texture " + image.sharedMaterial.mainTexture);
 			// A clip is short: once shown, it has ended.
-			if (o.GetComponent<AudioSource>()?.isPlaying == true)
+			if (o.GetComponent<AudioSource>() is AudioSource son && son.isPlaying)
 			{
 				s.AppendLine(o.name + ": sound played");
-				o.GetComponent<AudioSource>().isPlaying = false;
+				son.isPlaying = false;
 			}
-			if (o.GetComponent<MenuMap>() != null)
-				s.AppendLine("map page " + o.GetComponent<MenuMap>().page);
-			if (o.GetComponent<control>() != null)
-				s.AppendLine("pad: vertical " + o.GetComponent<control>().vertical + ", horizontal " + o.GetComponent<control>().horizontal);
+			if (o.GetComponent<MenuMap>() is MenuMap map)
+				s.AppendLine("map page " + map.page);
+			if (o.GetComponent<control>() is control pad)
+				s.AppendLine("pad: vertical " + pad.vertical + ", horizontal " + pad.horizontal);
 			if (o.GetComponent<flechelook>() != null)
 			{
 				Vector3 f = o.transform.rotation * Vector3.forward;

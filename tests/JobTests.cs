@@ -10,11 +10,6 @@ using Xunit;
 
 public class JobTests
 {
-	static GameObject Shown(string name)
-	{
-		return GameObject.Find(name);
-	}
-
 	static GameObject Any(string name)
 	{
 		return Engine.Objects().First(o => o.name == name);
@@ -55,11 +50,11 @@ public class JobTests
 		Assert.Equal("Cost :0", Text("cost"));
 		Assert.Same(GameManager.me.car[0].texture, Any("image").renderer.sharedMaterial.mainTexture);
 		Assert.False(Any("gauche").activeSelf);
-		Assert.Equal(new Vector3(-2, 6, 0), Shown("8").transform.position);
-		Assert.Equal(new Vector3(116, 6, 0), Shown("20").transform.position);
-		Assert.Equal("8", Shown("8/A_LevelText").GetComponent<TextMesh>().text);
-		Assert.NotNull(Shown("8/8"));
-		Assert.Null(Shown("8/Locked"));
+		Assert.Equal(new Vector3(-2, 6, 0), GameObject.Find("8").transform.position);
+		Assert.Equal(new Vector3(116, 6, 0), GameObject.Find("20").transform.position);
+		Assert.Equal("8", GameObject.Find("8/A_LevelText").GetComponent<TextMesh>().text);
+		Assert.NotNull(GameObject.Find("8/8"));
+		Assert.Null(GameObject.Find("8/Locked"));
 		Assert.Equal(new[] { "1", "12" }, Engine.Objects().Where(o => o.name == "Stars" && o.activeInHierarchy).Select(o => o.transform.parent.gameObject.name));
 	}
 
@@ -86,7 +81,7 @@ public class JobTests
 		host.Command("tap droite");
 		host.Command("wait 2");
 		Assert.Equal(2, shop.page);
-		Assert.Null(Shown("droite"));
+		Assert.Null(GameObject.Find("droite"));
 		host.Command("swipe Left");
 		Assert.Equal(2, shop.page);
 		host.Command("tap gauche");
@@ -99,19 +94,19 @@ public class JobTests
 		Host host = new Host("Menu");
 		host.Command("swipe Left");
 		host.Command("wait 2");
-		Assert.NotNull(Shown("buy"));
-		Assert.Null(Shown("Start"));
+		Assert.NotNull(GameObject.Find("buy"));
+		Assert.Null(GameObject.Find("Start"));
 		host.Command("tap buy");
 		Assert.True(Any("select_menu").GetComponent<AudioSource>().isPlaying);
 		Assert.True(GameManager.me.car[1].igot);
 		Assert.Equal(0, GameManager.me.money);
-		Assert.NotNull(Shown("Start"));
-		Assert.Null(Shown("cost"));
-		Assert.Null(Shown("buy"));
+		Assert.NotNull(GameObject.Find("Start"));
+		Assert.Null(GameObject.Find("cost"));
+		Assert.Null(GameObject.Find("buy"));
 		host.Command("swipe Left");
 		host.Command("wait 2");
-		Assert.NotNull(Shown("cost"));
-		Assert.Null(Shown("buy"));
+		Assert.NotNull(GameObject.Find("cost"));
+		Assert.Null(GameObject.Find("buy"));
 	}
 
 	[Fact]
@@ -132,8 +127,8 @@ public class JobTests
 		Host host = new Host("LevelSelect");
 		Assert.Equal("level0", Text("name"));
 		Assert.Equal("Best :120", Text("speed"));
-		Assert.NotNull(Shown("12/Stars"));
-		Assert.Null(Shown("11/Stars"));
+		Assert.NotNull(GameObject.Find("12/Stars"));
+		Assert.Null(GameObject.Find("11/Stars"));
 		host.Command("swipe Left");
 		Assert.Equal("Best: 150", Text("speed"));
 		Assert.Same(GameManager.me.level[1].texture, Any("image").renderer.sharedMaterial.mainTexture);
@@ -141,7 +136,7 @@ public class JobTests
 		host.Command("tap buy");
 		Assert.True(GameManager.me.level[1].igot);
 		Assert.Equal(100, GameManager.me.money);
-		Assert.NotNull(Shown("Start"));
+		Assert.NotNull(GameObject.Find("Start"));
 	}
 
 	[Fact]
@@ -180,8 +175,8 @@ public class JobTests
 	public void BadgeShowsTheLevelsValueOrHides()
 	{
 		new Host("Map");
-		Menu_info one = Shown("1").GetComponent<Menu_info>();
-		Menu_info two = Shown("2").GetComponent<Menu_info>();
+		Menu_info one = GameObject.Find("1").GetComponent<Menu_info>();
+		Menu_info two = GameObject.Find("2").GetComponent<Menu_info>();
 		Assert.True(one.obj.activeSelf);
 		Assert.Equal("3", one.txt.Text);
 		Assert.False(two.obj.activeSelf);
