@@ -59,6 +59,7 @@ public class MenuCreatorCar : MonoBehaviour
 		StartCoroutine(wait2());
 		
 		
+		money.Text = "" + GameManager.me.money;
 		name.Text = "" + GameManager.me.car[page].name;
 		cost.Text = "Cost :"+GameManager.me.car[page].cost;
 		
@@ -307,6 +308,7 @@ public class MenuCreatorCar : MonoBehaviour
 				// on buy being hidden when money is short.
 				GameManager.me.car[page].igot = true;
 				GameManager.me.money -= GameManager.me.car[page].cost;
+				money.Text = "" + GameManager.me.money;
 					
 			}else if(gesture.pickObject.name == "Start"){
 				

@@ -59,6 +59,7 @@ public class MenuCreatorLevel : MonoBehaviour
 		StartCoroutine(wait2());
 		
 		
+		money.Text = "" + GameManager.me.money;
 		name.Text = "" + GameManager.me.level[page].name;
 		speed.Text = "Best :"+GameManager.me.level[page].speed+ "" ;
 		cost.Text = "Cost :"+GameManager.me.level[page].cost;
@@ -305,6 +306,7 @@ public class MenuCreatorLevel : MonoBehaviour
 				// on buy being hidden when money is short.
 				GameManager.me.level[page].igot = true;
 				GameManager.me.money -= GameManager.me.level[page].cost;
+				money.Text = "" + GameManager.me.money;
 					
 			}else if(gesture.pickObject.name == "Start"){
 				

@@ -47,6 +47,7 @@ public class JobTests
 	{
 		new Host("Menu");
 		Assert.Equal("car0", Text("name"));
+		Assert.Equal("300", Text("money"));
 		Assert.Equal("Cost :0", Text("cost"));
 		Assert.Same(GameManager.me.car[0].texture, Any("image").renderer.sharedMaterial.mainTexture);
 		Assert.False(Any("gauche").activeSelf);
@@ -100,6 +101,7 @@ public class JobTests
 		Assert.True(Any("select_menu").GetComponent<AudioSource>().isPlaying);
 		Assert.True(GameManager.me.car[1].igot);
 		Assert.Equal(0, GameManager.me.money);
+		Assert.Equal("0", Text("money"));
 		Assert.NotNull(GameObject.Find("Start"));
 		Assert.Null(GameObject.Find("cost"));
 		Assert.Null(GameObject.Find("buy"));
@@ -127,6 +129,7 @@ public class JobTests
 		Host host = new Host("LevelSelect");
 		Assert.Equal("level0", Text("name"));
 		Assert.Equal("Best :120", Text("speed"));
+		Assert.Equal("300", Text("money"));
 		Assert.NotNull(GameObject.Find("12/Stars"));
 		Assert.Null(GameObject.Find("11/Stars"));
 		host.Command("swipe Left");
@@ -136,6 +139,7 @@ public class JobTests
 		host.Command("tap buy");
 		Assert.True(GameManager.me.level[1].igot);
 		Assert.Equal(100, GameManager.me.money);
+		Assert.Equal("100", Text("money"));
 		Assert.NotNull(GameObject.Find("Start"));
 	}
 
