@@ -60,7 +60,7 @@ public class MenuCreatorCar : MonoBehaviour
 		
 		
 		money.Text = "" + GameManager.me.money;
-		name.Text = "" + GameManager.me.car[page].name;
+		name.Text = GameManager.me.car[page].name;
 		cost.Text = "Cost :"+GameManager.me.car[page].cost;
 		
 		image.renderer.sharedMaterial.mainTexture = GameManager.me.car[page].texture;
@@ -92,7 +92,7 @@ public class MenuCreatorCar : MonoBehaviour
 		{
 		
 		money.Text = "" + GameManager.me.money;
-		name.Text = "" + GameManager.me.car[page].name;
+		name.Text = GameManager.me.car[page].name;
 		
 		cost.Text = "Cost: "+GameManager.me.car[page].cost;
 		
@@ -164,16 +164,16 @@ public class MenuCreatorCar : MonoBehaviour
 		// With 14 wide, 15 high and 5 columns, button i=7 at bx=-30, by=21 lands at x=-30+14*2=-2,
 		// y=21-15*1=6.
 		float x = bx+(largeurBT *(i %nbColint));
-		// i/nbColint is integer division, so RoundToInt gets the row index as it is.
-		float y = by-(hauteurBT *Mathf.RoundToInt(i/nbColint));
+		// i/nbColint is integer division, so it is the row index.
+		float y = by-(hauteurBT *(i/nbColint));
 		
 		GameObject plateforme = Instantiate(Resources.Load("BtContainer"), new Vector3(x,y,0),Quaternion.identity) as GameObject;
 		// Button labels start at page+1, so the block at page 10 shows 11 to 20.
 		float txtS = i+1+page;
-		string txtButton =(txtS).ToString();
+		string txtButton = txtS.ToString();
 		
 		
-		plateforme.name =(txtButton).ToString();
+		plateforme.name = txtButton;
 		
 		
 		TextMesh[] tMeshes = plateforme.GetComponentsInChildren<TextMesh>();
@@ -190,25 +190,25 @@ public class MenuCreatorCar : MonoBehaviour
 		
 			// These lookups go by scene path, so they depend on the new object's name set just
 			// above being unique in the scene.
-			GameObject locked = GameObject.Find(txtButton.ToString()+"/Locked");
-			GameObject stars = GameObject.Find(txtButton.ToString()+"/Stars");
+			GameObject locked = GameObject.Find(txtButton+"/Locked");
+			GameObject stars = GameObject.Find(txtButton+"/Stars");
 	
 	
 	
 	
 				
 
-			locked.gameObject.SetActive(false);
+			locked.SetActive(false);
 			
 			A_LevelText.gameObject.SetActive(true);
 			
 			// levelStars is read at index label-1, so it needs at least 20 entries for the two
 			// grids built here.
-			if(GameManager.levelStars[int.Parse(txtS.ToString())-1] > 0){
+			if(GameManager.levelStars[int.Parse(txtButton)-1] > 0){
 				
 			}else{
 				
-				stars.gameObject.SetActive(false);
+				stars.SetActive(false);
 			}
 		
 		
@@ -219,7 +219,7 @@ public class MenuCreatorCar : MonoBehaviour
 		// apart by name.
 		BGbis.name = txtButton;
 		
-		A_LevelText.text = (txtS.ToString());
+		A_LevelText.text = txtButton;
        }
 	}
 	

@@ -60,8 +60,8 @@ public class MenuCreatorLevel : MonoBehaviour
 		
 		
 		money.Text = "" + GameManager.me.money;
-		name.Text = "" + GameManager.me.level[page].name;
-		speed.Text = "Best :"+GameManager.me.level[page].speed+ "" ;
+		name.Text = GameManager.me.level[page].name;
+		speed.Text = "Best :"+GameManager.me.level[page].speed;
 		cost.Text = "Cost :"+GameManager.me.level[page].cost;
 		
 		image.renderer.sharedMaterial.mainTexture = GameManager.me.level[page].texture;
@@ -95,10 +95,10 @@ public class MenuCreatorLevel : MonoBehaviour
 		{
 		
 		money.Text = "" + GameManager.me.money;
-		name.Text = "" + GameManager.me.level[page].name;
+		name.Text = GameManager.me.level[page].name;
 		
 		
-		speed.Text = "Best: "+GameManager.me.level[page].speed+ "";
+		speed.Text = "Best: "+GameManager.me.level[page].speed;
 		cost.Text = "Cost: "+GameManager.me.level[page].cost;
 		
 		image.renderer.sharedMaterial.mainTexture = GameManager.me.level[page].texture;
@@ -167,14 +167,14 @@ public class MenuCreatorLevel : MonoBehaviour
 		float x = bx+(largeurBT *(i %nbColint));
 		// i/nbColint is integer division: with 5 columns, i=0..4 is row 0 and i=5..9 is row 1, 15
 		// units lower.
-		float y = by-(hauteurBT *Mathf.RoundToInt(i/nbColint));
+		float y = by-(hauteurBT *(i/nbColint));
 		
 		GameObject plateforme = Instantiate(Resources.Load("BtContainer"), new Vector3(x,y,0),Quaternion.identity) as GameObject;
 		float txtS = i+1+page;
-		string txtButton =(txtS).ToString();
+		string txtButton = txtS.ToString();
 		
 		
-		plateforme.name =(txtButton).ToString();
+		plateforme.name = txtButton;
 		
 		
 		TextMesh[] tMeshes = plateforme.GetComponentsInChildren<TextMesh>();
@@ -191,24 +191,24 @@ public class MenuCreatorLevel : MonoBehaviour
 		
 			// Found by path, so the container must have just been renamed to its number and that
 			// name must be unique in the scene.
-			GameObject locked = GameObject.Find(txtButton.ToString()+"/Locked");
-			GameObject stars = GameObject.Find(txtButton.ToString()+"/Stars");
+			GameObject locked = GameObject.Find(txtButton+"/Locked");
+			GameObject stars = GameObject.Find(txtButton+"/Stars");
 	
 	
 	
 	
 				
 
-			locked.gameObject.SetActive(false);
+			locked.SetActive(false);
 			
 			A_LevelText.gameObject.SetActive(true);
 			
 			// levelStars is indexed by label-1, so labels 1..20 need at least 20 entries.
-			if(GameManager.levelStars[int.Parse(txtS.ToString())-1] > 0){
+			if(GameManager.levelStars[int.Parse(txtButton)-1] > 0){
 				
 			}else{
 				
-				stars.gameObject.SetActive(false);
+				stars.SetActive(false);
 			}
 		
 		
@@ -219,7 +219,7 @@ public class MenuCreatorLevel : MonoBehaviour
 		
 		BGbis.name = txtButton;
 		
-		A_LevelText.text = (txtS.ToString());
+		A_LevelText.text = txtButton;
        }
 	}
 	
@@ -318,10 +318,9 @@ public class MenuCreatorLevel : MonoBehaviour
    				// The level index is saved before the scene changes so the loaded scene can read
    				// it.
    				GameManager.me.inlevel = page;
-   				GameObject[] myPlayers;
    				
    				// Every object tagged Player is destroyed before the level loads.
-   				myPlayers = GameObject.FindGameObjectsWithTag("Player");
+   				GameObject[] myPlayers = GameObject.FindGameObjectsWithTag("Player");
    				for(int i = 0; i < myPlayers.Length; i++)
    				{
    				Destroy(myPlayers[i]);

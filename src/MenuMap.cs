@@ -74,14 +74,14 @@ public class MenuMap : MonoBehaviour
 		// Column is i mod nbColint and row is i div nbColint, so buttons fill left to right, then
 		// move one row down.
 		float x = bx+(largeurBT *(i %nbColint));
-		float y = by-(hauteurBT *Mathf.RoundToInt(i/nbColint));
+		float y = by-(hauteurBT *(i/nbColint));
 		
 		GameObject plateforme = Instantiate(Resources.Load("BtContainer"), new Vector3(x,y,0),Quaternion.identity) as GameObject;
 		float txtS = i+1+page;
-		string txtButton =(txtS).ToString();
+		string txtButton = txtS.ToString();
 		
 		
-		plateforme.name =(txtButton).ToString();
+		plateforme.name = txtButton;
 		
 		
 		TextMesh[] tMeshes = plateforme.GetComponentsInChildren<TextMesh>();
@@ -96,19 +96,19 @@ public class MenuMap : MonoBehaviour
 		}
 		
 		
-			GameObject locked = GameObject.Find(txtButton.ToString()+"/Locked");
-			GameObject stars = GameObject.Find(txtButton.ToString()+"/Stars");
+			GameObject locked = GameObject.Find(txtButton+"/Locked");
+			GameObject stars = GameObject.Find(txtButton+"/Stars");
 				
-			locked.gameObject.SetActive(false);
+			locked.SetActive(false);
 			
 			A_LevelText.gameObject.SetActive(true);
 			
 			// levelStars is read at label-1, so it must have an entry for every label made.
-			if(GameManager.levelStars[int.Parse(txtS.ToString())-1] > 0){
+			if(GameManager.levelStars[int.Parse(txtButton)-1] > 0){
 				
 			}else{
 				
-				stars.gameObject.SetActive(false);
+				stars.SetActive(false);
 			}
 		
 		
@@ -117,7 +117,7 @@ public class MenuMap : MonoBehaviour
 		
 		BGbis.name = txtButton;
 		
-		A_LevelText.text = (txtS.ToString());
+		A_LevelText.text = txtButton;
        }
 	}
 	

@@ -22,8 +22,8 @@ public class flechelook : MonoBehaviour {
 		
 		   // The root is moved onto the camera each frame, so the arrow follows the view before it
 		   // turns.
-		   gameObject.transform.root.transform.position = Camera.main.transform.position;
-    	  gameObject.transform.root.transform.rotation = Camera.main.transform.rotation;
+		   transform.root.position = Camera.main.transform.position;
+    	  transform.root.rotation = Camera.main.transform.rotation;
 
 		// Using the arrow's own height for the target keeps LookAt turning only about Y, so the
 		// arrow never tilts.

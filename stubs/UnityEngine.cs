@@ -62,7 +62,6 @@ namespace UnityEngine
 			roots.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
@@ -364,14 +363,6 @@ namespace UnityEngine
 	{
 		public static float time;
 		public static float deltaTime = 0.02f;
-	}
-
-	public static class Mathf
-	{
-		public static int RoundToInt(float f)
-		{
-			return (int)Math.Round(f);
-		}
 	}
 
 	public static class Random
