@@ -4,11 +4,12 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job of shared/JOBS.md, run through the example's scenes and commands, with the rules
-// each rests on. The stand-in engine keeps one scene, so the tests run one at a time.
+// One test for each thing the menus, the pad and the arrow do, run through the example's scenes
+// and commands, with the rules each rests on. The stand-in engine keeps one scene, so the tests
+// run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class MenuTests
 {
 	static GameObject Any(string name)
 	{
